@@ -225,9 +225,7 @@ public class Host
         StringBuilder s = new StringBuilder($"--- {Time.time:0.00} s\n");
         foreach (Canvas c in canvases.Where(c => c.enabled && c.gameObject.activeInHierarchy))
         {
-            IEnumerable<string> items = Enumerable.Range(0, c.transform.childCount).Select(i => c.transform.GetChild(i).gameObject).Where(g => g.activeSelf).Select(g =>
-                g.GetComponent<Text>() != null ? (g.GetComponent<Text>().enabled ? g.GetComponent<Text>().text : "")
-                : g.GetComponent<Button>() != null && !g.GetComponent<Button>().enabled ? "" : "(" + g.name + ")");
+            IEnumerable<string> items = Enumerable.Range(0, c.transform.childCount).Select(i => item(c.transform.GetChild(i).gameObject));
             s.Append("[" + c.gameObject.name + "] " + string.Join(" | ", items.Where(i => i != "")) + "\n");
         }
         if (AdsController.instance.bannerView.visible)
@@ -252,6 +250,16 @@ public class Host
         if (Engine.quit)
             s.Append("quit\n");
         return s.ToString();
+    }
+
+    // A canvas child: its text, or its name in brackets (a button, a sign, an image); "" when hidden.
+    static string item(GameObject g)
+    {
+        Text label = g.GetComponent<Text>();
+        Button button = g.GetComponent<Button>();
+        if (!g.activeSelf || label != null && !label.enabled || button != null && !button.enabled)
+            return "";
+        return label != null ? label.text : "(" + g.name + ")";
     }
 
     static string at(Vector3 p)

@@ -298,7 +298,7 @@ namespace UnityEngine
             frame++;
             now += deltaTime;
             Time.deltaTime = deltaTime;
-            List<MonoBehaviour> behaviours = scene().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            List<MonoBehaviour> behaviours = components<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
             {
                 b.started = true;
@@ -327,6 +327,11 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> scene()
         {
             return objects.Where(g => g.inScene && g.activeInHierarchy);
+        }
+
+        internal static List<T> components<T>()
+        {
+            return scene().SelectMany(g => g.components).OfType<T>().ToList();
         }
 
         // Calls a message by name, private methods included; an error is logged and play goes on.

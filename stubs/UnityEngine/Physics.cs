@@ -95,7 +95,7 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             bool found = false;
-            foreach (BoxCollider box in boxes())
+            foreach (BoxCollider box in Engine.components<BoxCollider>())
             {
                 Vector3 center = box.transform.position, half = box.half;
                 float near = 0, far = maxDistance;
@@ -122,7 +122,7 @@ namespace UnityEngine
         // Moves the bodies, then sends OnCollisionEnter to both sides of each pair that starts to touch.
         internal static void step(float deltaTime)
         {
-            foreach (Rigidbody body in Engine.scene().SelectMany(g => g.components).OfType<Rigidbody>().Where(b => !b.isKinematic).ToList())
+            foreach (Rigidbody body in Engine.components<Rigidbody>().Where(b => !b.isKinematic))
             {
                 Vector3 v = body.velocity;
                 if (body.useGravity) v.y -= 9.81f * deltaTime;
@@ -130,7 +130,7 @@ namespace UnityEngine
                 body.velocity = v;
                 body.transform.position = body.transform.position + v * deltaTime;
             }
-            List<BoxCollider> all = boxes();
+            List<BoxCollider> all = Engine.components<BoxCollider>();
             HashSet<(int, int)> now = new HashSet<(int, int)>();
             List<(BoxCollider, BoxCollider)> started = new List<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < all.Count; i++)
@@ -155,11 +155,6 @@ namespace UnityEngine
         {
             ignored.Clear();
             touching.Clear();
-        }
-
-        static List<BoxCollider> boxes()
-        {
-            return Engine.scene().SelectMany(g => g.components).OfType<BoxCollider>().ToList();
         }
 
         static (int, int) key(Collider a, Collider b)

@@ -1313,9 +1313,11 @@ public class bowAndArrow : MonoBehaviour
                 // The effect plays first and damage lands 0.4 s later, so the hit matches the
                 // visual.
                 yield return new WaitForSeconds(0.4f);
+                // An enemy destroyed during the wait is skipped.
                 for (int i = 0; i < allEnemy.Length; i++)
                 {
-                    allEnemy[i].gameObject.transform.GetComponent<Enemy>().reduceHeal(damage);
+                    if (allEnemy[i] != null)
+                        allEnemy[i].gameObject.transform.GetComponent<Enemy>().reduceHeal(damage);
                 }
             }
             if (type == "Burn")
@@ -1332,7 +1334,7 @@ public class bowAndArrow : MonoBehaviour
                 yield return new WaitForSeconds(0.4f);
                 for (int i = 0; i < allEnemy.Length; i++)
                 {
-                    if (allEnemy[i].gameObject.transform.GetChild(7).gameObject != null)
+                    if (allEnemy[i] != null && allEnemy[i].gameObject.transform.GetChild(7).gameObject != null)
                     {
                         allEnemy[i].gameObject.transform.GetComponent<Enemy>().reduceHeal(damage);
                     }

@@ -118,6 +118,15 @@ public class FieldTests : HostTest
         host.run("wait 0.4");
         Assert.Equal(new[] { 3, 6 }, new[] { all[0].Heal, all[1].Heal });
         Assert.DoesNotContain("camera shaking", host.run("wait 0.3"));
+
+        // An enemy destroyed during the wait does not stop the others' damage.
+        all[0].reduceHeal(3);
+        host.run("wait 0.7");
+        host.run("click StartAttackAllEnemy Electric 1 true");
+        host.run("click StartAttackAllEnemy Burn 1 false");
+        host.run("wait 0.4");
+        Assert.Null(GameObject.Find("ElfArrow(Clone)"));
+        Assert.Equal(4, all[1].Heal);
     }
 
     [Fact]

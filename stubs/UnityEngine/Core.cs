@@ -52,14 +52,20 @@ namespace UnityEngine
         internal bool isPrefab;
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
-        public Transform transform { get; }
+        readonly Transform ownTransform;
+
+        // As in the engine, using a destroyed object throws.
+        public Transform transform
+        {
+            get { if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed"); return ownTransform; }
+        }
 
         // A new object joins the scene.
         public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform { gameObject = this };
-            components.Add(transform);
+            ownTransform = new Transform { gameObject = this };
+            components.Add(ownTransform);
             Engine.objects.Add(this);
         }
 
@@ -107,6 +113,11 @@ namespace UnityEngine
         {
             return Engine.scene().Where(g => g.tag == tag).ToArray();
         }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object
@@ -386,10 +397,11 @@ namespace UnityEngine
         static void kill(GameObject g)
         {
             if (g.destroyed) return;
+            Transform t = g.transform;
             g.destroyed = true;
             foreach (Component c in g.components) c.destroyed = true;
-            foreach (Transform child in g.transform.children.ToList()) kill(child.gameObject);
-            if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
+            foreach (Transform child in t.children.ToList()) kill(child.gameObject);
+            if (t.parent != null) t.parent.children.Remove(t);
             objects.Remove(g);
         }
 

@@ -93,21 +93,21 @@ public class bowAndArrow : MonoBehaviour
     }
     private void resetGame()
     {
-        GameObject[] allAliney = GameObject.FindGameObjectsWithTag("Enemy");
-        for (int i = 0; i < allAliney.Length; i++)
+        GameObject[] allObject = GameObject.FindGameObjectsWithTag("Enemy");
+        for (int i = 0; i < allObject.Length; i++)
         {
-            Destroy(allAliney[i]);
+            Destroy(allObject[i]);
         }
-        allAliney = GameObject.FindGameObjectsWithTag("Skill");
-        for (int i = 0; i < allAliney.Length; i++)
+        allObject = GameObject.FindGameObjectsWithTag("Skill");
+        for (int i = 0; i < allObject.Length; i++)
         {
-            Destroy(allAliney[i]);
+            Destroy(allObject[i]);
         }
 
-        allAliney = GameObject.FindGameObjectsWithTag("Army");
-        for (int i = 0; i < allAliney.Length; i++)
+        allObject = GameObject.FindGameObjectsWithTag("Army");
+        for (int i = 0; i < allObject.Length; i++)
         {
-            Destroy(allAliney[i]);
+            Destroy(allObject[i]);
         }
 
         // Restores the values copied in loadLevel, which are the start of the last saved wave. The

@@ -32,8 +32,8 @@ namespace Skills
 
             // At life_loss 0.5 per second, alpha drops from 1 to 0 in 2 seconds once fading
             // starts, and then the object is destroyed.
-            float savety = 2f;
-            life_loss = 1f / savety;
+            float fadeDuration = 2f;
+            life_loss = 1f / fadeDuration;
             alpha = 1f;
 
             // Without a hit, fading starts after 10 seconds plus durationDestroy.

@@ -45,13 +45,13 @@ namespace Skills
             GameObject target = null;
             // Only enemies with x below 2 are candidates. It returns null when the array is empty
             // or no enemy is left of x 2.
-            float indexPosition = 2f;
+            float x = 2f;
             for (int i = 0; i < allEnemy.Length; i++)
             {
-                if(allEnemy[i].transform.position.x<indexPosition)
+                if(allEnemy[i].transform.position.x<x)
                 {
                     target = allEnemy [i];
-                    indexPosition = allEnemy [i].transform.position.x;
+                    x = allEnemy [i].transform.position.x;
                 }
             }
 

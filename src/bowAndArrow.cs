@@ -845,7 +845,7 @@ public class bowAndArrow : MonoBehaviour
         arrow.name = "arrow";
         arrow.transform.localScale = transform.localScale;
         // The 0.7 offset matches arrowStartX, which prepareArrow pulls back from.
-        arrow.transform.localPosition = transform.position + new Vector3(0.7f, 0, 0); ;
+        arrow.transform.localPosition = transform.position + new Vector3(0.7f, 0, 0);
         arrow.transform.localRotation = transform.localRotation;
         // Parented to the bow so that rotating the bow while aiming carries the arrow with it.
         arrow.transform.parent = this.transform;
